@@ -177,6 +177,7 @@ public class JobTests
         Rigidbody body = enemy.GetComponent<Rigidbody>();
         Run(20);
         Assert.Equal(10f, body.velocity.z, 0);
+        Assert.NotEqual(0f, body.velocity.x);
         Assert.NotNull(Scenes.Find("EnemyShot(Clone)"));
         enemy.TakeDamage(40);
         Assert.Equal(60f, enemy.GetCurrentHealth());
