@@ -97,13 +97,14 @@ namespace UnityEngine
                 b.transform.position += b.velocity * dt;
             }
             List<Collider> all = Colliders();
+            List<Rigidbody> bodies = all.Select(c => c.body).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Count; i++)
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], c = all[j];
-                    Rigidbody ba = a.body, bc = c.body;
+                    Rigidbody ba = bodies[i], bc = bodies[j];
                     if (ba == bc || !Touch(a, c))
                     {
                         continue;
