@@ -92,9 +92,8 @@ public class EnemyAI : MonoBehaviour
         else
         {
             // 피격 시 넉백 효과 추가
-            Vector3 knockbackDirection = rb.velocity.normalized * knockbackForce;
-            // Knockback pushes along the current velocity direction; at zero velocity normalized
-            // is zero and no force applies.
+            // Knockback pushes against the enemy's travel along its forward, at rest too.
+            Vector3 knockbackDirection = -transform.forward * knockbackForce;
             rb.AddForce(knockbackDirection, ForceMode.Impulse);
         }
     }

@@ -36,6 +36,11 @@ public class TetherController : MonoBehaviour
             // 최상위 Bone에는 Rigidbody가 없을 수 있으니 추가해줍니다.
             rb = gameObject.AddComponent<Rigidbody>();
         }
+        // A parent bone whose Start has not run yet gets the body its Start would add.
+        if (parentBone == null && transform.parent.GetComponent<TetherController>() != null)
+        {
+            parentBone = transform.parent.gameObject.AddComponent<Rigidbody>();
+        }
         // Without both bodies no joints are added and the default Rigidbody settings stay.
         if (parentBone == null || bikeRb == null)
         {

@@ -73,7 +73,7 @@ public class v_Moving_A : MonoBehaviour
         Vector3 movement = new Vector3(moveHorizontal, 0f, moveVertical).normalized;
         // Uses the pivot's tilted forward; pitching down shortens forward speed because y is
         // dropped afterwards without renormalising.
-        Vector3 moveDirection = cameraPivot.forward * moveVertical + cameraPivot.right * moveHorizontal;
+        Vector3 moveDirection = cameraPivot.forward * movement.z + cameraPivot.right * movement.x;
         moveDirection.y = 0f; // 수직 움직임 제거 (바닥 이동만 허용)
 
         // ✅ 애니메이션 파라미터 설정

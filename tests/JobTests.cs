@@ -81,6 +81,8 @@ public class JobTests
         Assert.Equal(0f, walker.position.z, 3);
         Animator animator = walker.GetComponent<Animator>();
         Assert.Equal(5f, animator.values["Speed"]);
+        Run(1, KeyCode.W, KeyCode.D);
+        Assert.Equal(-5 * 0.7071f, walker.GetComponent<Rigidbody>().velocity.z, 2);
         Assert.Equal((CursorLockMode.Locked, false), (Cursor.lockState, Cursor.visible));
         Run(1, KeyCode.Space);
         Assert.Equal(5f, walker.GetComponent<Rigidbody>().velocity.y, 3);
@@ -150,6 +152,11 @@ public class JobTests
             Assert.Equal((700f, 200f, 0f, 1.5f, false), (spring.spring, spring.damper, spring.minDistance, spring.maxDistance, spring.autoConfigureConnectedAnchor));
             Assert.Equal(Vector3.zero, spring.connectedAnchor);
         }
+        // A bone that starts before its parent bone is chained all the same.
+        Scenes.Play("Scene_Stage001");
+        Scenes.Find("TetherBone1").transform.parent = Scenes.Find("TetherBone2").transform;
+        Run(1);
+        Assert.Same(Get<Rigidbody>("TetherBone2"), Get<ConfigurableJoint>("TetherBone1").connectedBody);
     }
 
     [Fact]
@@ -179,9 +186,10 @@ public class JobTests
         Assert.Equal(10f, body.velocity.z, 0);
         Assert.NotEqual(0f, body.velocity.x);
         Assert.NotNull(Scenes.Find("EnemyShot(Clone)"));
+        float speed = body.velocity.z;
         enemy.TakeDamage(40);
         Assert.Equal(60f, enemy.GetCurrentHealth());
-        Assert.True(body.velocity.z > 50f);
+        Assert.Equal(speed - 50f, body.velocity.z, 3);
         enemy.TakeDamage(60);
         Run(1);
         Assert.True(enemy == null);
