@@ -33,12 +33,12 @@ public class PlayerAttack : MonoBehaviour
             GameObject spear = Instantiate(attackEffectPrefab, attackPoint.position, attackPoint.rotation);
 
             // 🔹 투창 크기를 `attackRange`에 맞게 조정
-            spear.transform.localScale = new Vector3(attackRange * 1f, attackRange * 1f, attackRange * 1f);
+            spear.transform.localScale = new Vector3(attackRange, attackRange, attackRange);
 
             Rigidbody spearRb = spear.GetComponent<Rigidbody>();
             if (spearRb != null)
             {
-                spearRb.velocity = moveDirection * 1f; // 투창을 이동 방향으로 발사
+                spearRb.velocity = moveDirection; // 투창을 이동 방향으로 발사
             }
 
             // The spear is destroyed after 1.5 seconds even if it has not collided.
