@@ -40,7 +40,7 @@ public class SpeedHUD : MonoBehaviour
         if (playerVehicle != null)
         {
             // ✅ 속도 계산 (m/s → km/h 변환)
-            float speed = (playerVehicle.carVelocity.magnitude) * 3.6f;
+            float speed = playerVehicle.carVelocity.magnitude * 3.6f;
 
             // ✅ HUD 텍스트 업데이트
             speedText.text = $"{speed:F0} km/h";
